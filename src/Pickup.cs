@@ -224,9 +224,8 @@ public class Pickup : MonoBehaviour
         int chance = chances[collectedIndex];
 
 
-        // With the inclusive 0..99 roll, a chance of 0 still fumbles 1% of the time, and a chance
-        // of 99 or more always fumbles.
-        bool fumbled = Random.Range(0, 100) <= chance;
+        // The roll is 0..99, so a chance of N fumbles N rolls in 100: 0 never, 100 or more always.
+        bool fumbled = Random.Range(0, 100) < chance;
 
         if (fumbled)
         {
