@@ -22,7 +22,8 @@ public static class Scenes
 
     static void MainMenuScene()
     {
-        Transform canvas = Canvas();
+        AddEventSystem();
+        Transform canvas = Create("Canvas").transform;
         MainMenu menu = Create("MainMenu").AddComponent<MainMenu>();
         menu.tutorialSelected = Button("Tutorial", canvas, () => menu.SceneSelection(1));
         Button("Play", canvas, () => menu.SceneSelection(2));
@@ -35,7 +36,8 @@ public static class Scenes
 
     static void TutorialScene()
     {
-        Transform canvas = Canvas();
+        AddEventSystem();
+        Transform canvas = Create("Canvas").transform;
         andareavantibene tutorial = Create("Tutorial").AddComponent<andareavantibene>();
         Action[] next = { tutorial.slideA, tutorial.slideB, tutorial.slideC, tutorial.tornaIndrioSemo };
         string[] order = { "first", "second", "third", "fourth" };
@@ -55,7 +57,7 @@ public static class Scenes
     /// </summary>
     static void MatchScene()
     {
-        Transform canvas = Canvas();
+        Transform canvas = Create("Canvas").transform;
 
         AudioHandler audio = Create("AudioHandler").AddComponent<AudioHandler>();
         Set(audio, ("audioSource", audio.gameObject.AddComponent<AudioSource>()));
@@ -108,12 +110,16 @@ public static class Scenes
 
         UnityEvent onTimeEnd = new UnityEvent();
         onTimeEnd.AddListener(end.ShowEndPanel);
-        Set(Create("Timer").AddComponent<Timer>(), ("maxTime", 120f), ("timerText", Label("Timer", canvas, "120")), ("onTimeEnd", onTimeEnd));
+        Set(Create("Timer").AddComponent<Timer>(), ("maxTime", 120f), ("timerText", Label("Timer Text", canvas, "120")), ("onTimeEnd", onTimeEnd));
 
         PauseMenu pause = Create("PauseMenu").AddComponent<PauseMenu>();
         GameObject pausePanel = Create("Pause Panel", canvas);
         Set(pause, ("pausePanel", pausePanel), ("resumeButton", Button("Resume", pausePanel.transform, pause.DisablePauseMenu)));
         pausePanel.SetActive(false);
+
+        // Last, so that a press on the end panel's button is handled after the timer has frozen
+        // time again that frame, and the menu loads with time running.
+        AddEventSystem();
     }
 
     static void Player(PlayerInput input, float x, float y, UIBasketComboBar comboBar)
@@ -147,10 +153,9 @@ public static class Scenes
         return Set(bar, ("multipliers", tiers), ("negMultiplier", -1f), ("comboBar", bar), ("comboText", Label(name + " Text", bar.transform, "")), ("image", fill), ("background", Create(name + " Background", bar.transform).AddComponent<Image>()));
     }
 
-    static Transform Canvas()
+    static void AddEventSystem()
     {
         Create("EventSystem").AddComponent<EventSystem>();
-        return Create("Canvas").transform;
     }
 
     static GameObject Create(string name, Transform parent = null, float x = 0, float y = 0)
