@@ -114,7 +114,8 @@ public class JobTests
         Assert.Equal(score, ScoreHandler.Instance.p1Score);
         Assert.Equal(score.ToString(), Play.Get<Text>("Score 1").text);
         Assert.Equal(0, player.pickup.collectedIndex);
-        Assert.True(Play.Get<ParticleSystem>(type <= CollectibleType.Pera ? "Fruit Basket" : "Lost Basket").isPlaying);
+        bool fruit = Play.Get<Basket>("Fruit Basket").collectibleType.Contains(type);
+        Assert.True(Play.Get<ParticleSystem>(fruit ? "Fruit Basket" : "Lost Basket").isPlaying);
         Assert.Contains("sound: itemDropped", printed);
     }
 
