@@ -99,7 +99,10 @@ class Walker
         Go(slotX, 1.5f);
         for (int i = 0; i < pulls; i++)
         {
-            Play.Lines(i == 0 ? "" : "x62");
+            if (i > 0)
+            {
+                Play.Lines("x62");
+            }
             carried.Push(Slot().heldCollectible.collectibleType);
             Play.Lines(pull + "=-1");
         }

@@ -77,7 +77,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
 
-        internal virtual Component CopyTo(GameObject copy)
+        internal Component CopyTo(GameObject copy)
         {
             Component component = (Component)MemberwiseClone();
             component.gameObject = copy;
@@ -136,13 +136,6 @@ namespace UnityEngine
                 messages[(GetType(), message)] = method;
             }
             method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-
-        internal override Component CopyTo(GameObject copy)
-        {
-            MonoBehaviour behaviour = (MonoBehaviour)base.CopyTo(copy);
-            behaviour.started = false;
-            return behaviour;
         }
     }
 
