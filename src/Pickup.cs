@@ -104,7 +104,7 @@ public class Pickup : MonoBehaviour
         }   
 
         // Keyboard buttons give the keyboard players an edge-triggered alternative to the axis.
-        if(player == PlayerInput.Player1 && Input.GetButtonDown("kL2") || player == PlayerInput.Player2 && Input.GetButtonDown("kR2"))
+        if(inputsEnabled && (player == PlayerInput.Player1 && Input.GetButtonDown("kL2") || player == PlayerInput.Player2 && Input.GetButtonDown("kR2")))
         {
             inputPressed = true;
         }

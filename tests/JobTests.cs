@@ -88,6 +88,10 @@ public class JobTests
         Play.Load(2);
         Walker player = Walker.Player1;
         player.WalkTo(-4, 1.5f);
+        // Bumped by Player2, Player1 has no input, the keyboard pickup included, until it ends.
+        Play.Lines("HorizontalP2=-1 x24", "VerticalP2=1 x30", "kL2");
+        Assert.Equal(0, player.pickup.collectedIndex);
+        Play.Lines("x30");
         CollectibleType type = player.Slot().heldCollectible.collectibleType;
         string printed = Play.Lines("L2=-1");
         Assert.Equal(1, player.pickup.collectedIndex);
