@@ -191,7 +191,7 @@ public class Movement : MonoBehaviour
         int i = 1;
         while (i <= knockbackFrames)
         {
-            rb.velocity = new Vector2(dir.x, dir.y) * fumbleKnockback;
+            rb.velocity = dir * fumbleKnockback;
             yield return new WaitForEndOfFrame();
             i++;
         }
